@@ -147,9 +147,8 @@ namespace telbeRex
             if (playCounts == null)
                 playCounts = new Dictionary<int, int>();
 
-            // The remove runs only when the stored count is above zero. A stored zero or negative
-            // count stays in place, and Add then throws on the duplicate key.
-            if (GetPlayCount(iPodId) > 0)
+            // Any stored count is removed first, zero included; -1 means the id is absent.
+            if (GetPlayCount(iPodId) >= 0)
                 playCounts.Remove(iPodId);
 
             playCounts.Add(iPodId, count);

@@ -110,9 +110,8 @@ namespace telbeRex
                 filterComboBox.Enabled = true;
                 copyButton.Enabled = true;
             }
-            // Sync stays enabled only for iPods; a shared library enables neither branch, so the
-            // Sync button keeps its previous state.
-            if (source.Kind == ITSourceKind.ITSourceKindLibrary)
+            // Sync is enabled only for iPods.
+            if (source.Kind != ITSourceKind.ITSourceKindIPod)
             {
                 syncButton.Enabled = false;
             }
@@ -271,7 +270,7 @@ namespace telbeRex
                 telbeRexDataGridView.Columns["SizeMB"].AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
                 telbeRexDataGridView.Columns["Time"].AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
                 telbeRexDataGridView.Columns["TrackDatabaseID"].Visible = false;
-                telbeRexDataGridView.Columns["trackID"].Visible = false;
+                telbeRexDataGridView.Columns["TrackID"].Visible = false;
                 telbeRexDataGridView.Columns["BPM"].Visible = false;
                 telbeRexDataGridView.Columns["BitRate"].Visible = false;
                 telbeRexDataGridView.Columns["Composer"].Visible = false;
@@ -421,14 +420,11 @@ namespace telbeRex
             foreach (telbeRexTrack track in this.trackListing)
             {
                 List<IITTrack> tracks = SearchPlaylistForTrackDuplicates(libraryPlayList, track.Name, track.Artist, track.Album, track.TrackID);
-                // Only a search that finds more than one match counts as duplicated, and then
-                // every match is listed.
+                // A track counts as duplicated when the library holds another track with its name,
+                // artist and album; it is listed once.
                 if (tracks != null && tracks.Count > 1)
                 {
-                    foreach (IITTrack itrack in tracks)
-                    {
-                        duplicatedTracks.Add(new telbeRexTrack((object)itrack as IITFileOrCDTrack));
-                    }
+                    duplicatedTracks.Add(track);
                 }
                 ((telbeRexMainForm)this.FindForm()).SetStatusBarProgress(0, this.trackListing.Count, count);
                 count++;
@@ -507,9 +503,9 @@ namespace telbeRex
             {
                 foreach (IITTrack iTrack in iTracks)
                 {                    
-                    // A match needs title, artist and album equal and the same trackID; Search
-                    // matches on song name only, so the exact compare removes partial matches.
-                    if (iTrack.Name == songTitle && iTrack.Artist == artist && iTrack.Album == album && trackId == iTrack.trackID)
+                    // A match needs title, artist and album equal; Search matches on song name only,
+                    // so the exact compare removes partial matches.
+                    if (iTrack.Name == songTitle && iTrack.Artist == artist && iTrack.Album == album)
                     {
                         itracks.Add(iTrack);
                     }
@@ -518,7 +514,7 @@ namespace telbeRex
             return itracks;
         }
 
-        private IITTrack SearchPlaylistForTrack(IITPlaylist playList, string songTitle, string artist, string album, int trackNumber)
+        internal static IITTrack SearchPlaylistForTrack(IITPlaylist playList, string songTitle, string artist, string album, int trackNumber)
         {
             IITTrackCollection iTracks = playList.Search(songTitle, ITPlaylistSearchField.ITPlaylistSearchFieldSongNames);
             if (iTracks != null)
@@ -573,8 +569,9 @@ namespace telbeRex
                         deleted = true;
                         iTrack.Delete();
                         // Rows are removed as soon as their track is deleted, so the grid matches
-                        // iTunes even if a later COM error stops the loop.
-                        telbeRexDataGridView.Rows.Remove(row);
+                        // iTunes even if a later COM error stops the loop. The row's item leaves the
+                        // bound list, which Mono's Rows.Remove does not touch.
+                        ((IList)telbeRexDataGridView.DataSource).Remove(row.DataBoundItem);
                     }
                     ((telbeRexMainForm)this.FindForm()).SetStatusBarProgress(0, this.telbeRexDataGridView.SelectedRows.Count, count);
                     count++;
@@ -1012,7 +1009,7 @@ namespace telbeRex
         /// <summary>
         /// Returns the source's main library playlist, or null if the source has none.
         /// </summary>
-        private IITLibraryPlaylist GetLibraryPlayList(IITSource source)
+        internal IITLibraryPlaylist GetLibraryPlayList(IITSource source)
         {
             foreach (IITPlaylist tp in source.Playlists)
             {
