@@ -47,9 +47,9 @@ namespace telbeRex
             // 
             // emailTextBox
             // 
-            this.emailTextBox.Location = new System.Drawing.Point(90, 12);
+            this.emailTextBox.Location = new System.Drawing.Point(110, 12);
             this.emailTextBox.Name = "emailTextBox";
-            this.emailTextBox.Size = new System.Drawing.Size(220, 20);
+            this.emailTextBox.Size = new System.Drawing.Size(200, 20);
             this.emailTextBox.TabIndex = 1;
             // 
             // keyLabel
@@ -57,15 +57,15 @@ namespace telbeRex
             this.keyLabel.AutoSize = true;
             this.keyLabel.Location = new System.Drawing.Point(12, 41);
             this.keyLabel.Name = "keyLabel";
-            this.keyLabel.Size = new System.Drawing.Size(72, 13);
+            this.keyLabel.Size = new System.Drawing.Size(86, 13);
             this.keyLabel.TabIndex = 2;
             this.keyLabel.Text = "Registration Key";
             // 
             // keyTextBox
             // 
-            this.keyTextBox.Location = new System.Drawing.Point(90, 38);
+            this.keyTextBox.Location = new System.Drawing.Point(110, 38);
             this.keyTextBox.Name = "keyTextBox";
-            this.keyTextBox.Size = new System.Drawing.Size(220, 20);
+            this.keyTextBox.Size = new System.Drawing.Size(200, 20);
             this.keyTextBox.TabIndex = 3;
             // 
             // registerButton

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading.Tasks;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using telbeRex.Properties;
@@ -93,10 +93,15 @@ namespace telbeRex.Tests
             TcpListener site = new TcpListener(IPAddress.Loopback, 0);
             site.Start();
             int port = ((IPEndPoint)site.LocalEndpoint).Port;
-            Task<string> request = Task.Run(() => served == null ? null : Serve(site, served));
+            string requestLine = null;
+            Thread server = new Thread(() => requestLine = Serve(site, served));
             if (served == null)
             {
                 site.Stop();
+            }
+            else
+            {
+                server.Start();
             }
             IWebProxy proxy = WebRequest.DefaultWebProxy;
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
@@ -108,7 +113,7 @@ namespace telbeRex.Tests
 
                 Assert.Equal(offer, texts.Skip(1).SingleOrDefault());
                 Assert.Equal(status, TestApp.Field<ToolStripStatusLabel>(form, "statusToolStripStatusLabel").Text);
-                Assert.True(served == null || request.Result.Contains("/v1/latestVersion.inf "));
+                Assert.True(served == null || server.Join(10000) && requestLine.Contains("/v1/latestVersion.inf "));
                 form.Dispose();
             }
             finally
