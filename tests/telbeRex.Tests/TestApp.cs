@@ -139,15 +139,9 @@ namespace telbeRex.Tests
         internal static List<IITFileOrCDTrack> Tracks(telbeRexMainForm form, string sourceName)
         {
             List<IITFileOrCDTrack> tracks = new List<IITFileOrCDTrack>();
-            foreach (IITPlaylist playlist in Source(form, sourceName).Playlists)
+            foreach (IITFileOrCDTrack track in Grid(form, true).GetLibraryPlayList(Source(form, sourceName)).Tracks)
             {
-                if (playlist.Kind == ITPlaylistKind.ITPlaylistKindLibrary)
-                {
-                    foreach (IITFileOrCDTrack track in playlist.Tracks)
-                    {
-                        tracks.Add(track);
-                    }
-                }
+                tracks.Add(track);
             }
             return tracks;
         }
