@@ -602,7 +602,8 @@ namespace telbeRex
             IITSource destination = ((telbeRexMainForm)this.FindForm()).GetOtherGridSource(Source.Name);
 
             // Copying from an iPod needs trackIdList, which only loading the iPod's library
-            // playlist fills, so the copy stops here until that has been done once.
+            // playlist fills, so the copy stops here until that has been done once since the
+            // source was chosen.
             if (source.Kind == ITSourceKind.ITSourceKindIPod && trackIdList.Count == 0)
             {
                 string displayString = "PlayList '" + this.GetLibraryPlayList(this.source).Name + "' must have been loaded at least once,  before copying from the iPod";
@@ -987,8 +988,10 @@ namespace telbeRex
             this.SetPlayLists();
             this.SetFilters();
             this.EnableDisableControls();
-            // The grid is emptied until a playlist is chosen from the new source.
+            // The grid is emptied until a playlist is chosen from the new source, and trackIdList
+            // until the new source's library playlist is loaded.
             this.telbeRexDataGridView.DataSource = null;
+            trackIdList.Clear();
         }
 
         private void detectButton_Click(object sender, EventArgs e)

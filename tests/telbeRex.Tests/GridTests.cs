@@ -143,7 +143,8 @@ namespace telbeRex.Tests
         [Fact]
         public void CopyFromAnIPodPutsTheFilesInTheMusicFolderAndImportsThem()
         {
-            using (telbeRexMainForm form = TestApp.Show(TestApp.Start()))
+            string library = TestApp.Library.Insert(TestApp.Library.LastIndexOf("</source>"), "<playlist name='Gym' kind='ITPlaylistKindUser'><track ref='2'/></playlist>");
+            using (telbeRexMainForm form = TestApp.Show(TestApp.Start(library)))
             {
                 TestApp.PlaceIPod("Pod", "a.mp3", "c.mp3", "d.mp3");
                 telbeRexGridControl grid = TestApp.Grid(form, false);
@@ -160,6 +161,15 @@ namespace telbeRex.Tests
 
                 Assert.Equal("c.mp3", File.ReadAllText(Path.Combine(TestApp.Folder, "Music", "Y", "Q", "03 C.mp3")));
                 Assert.Equal("03 C", TestApp.Tracks(form, "Library").Last().Name);
+
+                // The library's IDs, loaded before the source changed, do not stand for the iPod.
+                TestApp.Choose(grid, "sourcesComboBox", "Library");
+                TestApp.Choose(grid, "playListComboBox", "Library");
+                TestApp.Choose(grid, "sourcesComboBox", "Pod");
+                TestApp.Choose(grid, "playListComboBox", "Gym");
+                TestApp.Select(TestApp.View(grid), "C");
+                texts = Answers.Run(() => TestApp.Click(grid, "copyButton"), "OK");
+                Assert.Equal(new[] { "PlayList 'Pod' must have been loaded at least once,  before copying from the iPod" }, texts);
             }
         }
 
