@@ -61,10 +61,11 @@ namespace telbeRex
         {
             if (disposing)
             {
-                iPodDatabase.Close();
-                iPodFileStream.Close();
+                // Before a successful read there is no reader, stream or map to release.
+                iPodDatabase?.Close();
+                iPodFileStream?.Close();
                 // We need to release/empty the following on disposing
-                locationHash.Clear();
+                locationHash?.Clear();
                 playLists.Clear();
             }
         }
@@ -173,14 +174,21 @@ namespace telbeRex
                     playLists.Clear();
             }
 
-            bool retVal = true;
-            // A database that is missing or cannot be opened still returns true.
+            bool retVal = false;
+            // A database that is missing or cannot be opened returns false.
             if (OpenIPodDatabase())
             {
-                // A bad header skips the lists but still returns true.
-                if (ReadDatabaseHeader())
-                    retVal = ReadLists(init);
-                CloseIPodDatabase();
+                // A bad header skips the lists and returns false. The file is closed even when a
+                // read throws, so its lock does not outlive the read.
+                try
+                {
+                    if (ReadDatabaseHeader())
+                        retVal = ReadLists(init);
+                }
+                finally
+                {
+                    CloseIPodDatabase();
+                }
                 return retVal;
             }
             else
@@ -236,7 +244,7 @@ namespace telbeRex
         private bool ReadLists(bool init)
         {
             bool retVal = true;
-            while (retVal == true && iPodDatabase.BaseStream.Position <= iPodDatabase.BaseStream.Length)
+            while (retVal == true && iPodDatabase.BaseStream.Position < iPodDatabase.BaseStream.Length)
             {
                 // Each child chunk holds its own header length, its total length and a list type.
                 // Type 1 holds tracks and type 2 holds playlists.

@@ -64,6 +64,7 @@ namespace telbeRex
             }
 
             text = text.Replace('/', '-');
+            text = text.Replace('\\', '-');
             text = text.Replace('|', '-');
             text = text.Replace(':', '-');
             text = text.Replace('*', '-');

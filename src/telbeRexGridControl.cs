@@ -77,7 +77,11 @@ namespace telbeRex
 
                 if (this.source != null)
                 {
-                    sourcesComboBox.SelectedText = source.Name;
+                    // The source's item is selected without the handler, which needs the form
+                    // that the control is not on yet.
+                    sourcesComboBox.SelectedIndexChanged -= sourcesComboBox_SelectedIndexChanged;
+                    sourcesComboBox.SelectedItem = source.Name;
+                    sourcesComboBox.SelectedIndexChanged += sourcesComboBox_SelectedIndexChanged;
 
                     this.SetPlayLists();
                     this.SetFilters();
@@ -820,14 +824,12 @@ namespace telbeRex
                 destinationDir = artist;
             }
             // Without an artist no separator is added, so the album becomes the only directory
-            // level.
+            // level. Each name is made valid on its own, so a backslash in it does not add a level.
             if (destinationDir != null && destinationDir != "")
             {
-                destinationDir += "\\";
+                destinationDir = UtilHelper.ReplaceInvalidChars(destinationDir) + "\\";
             }
-            destinationDir += album;
-
-            destinationDir = UtilHelper.ReplaceInvalidChars(destinationDir);
+            destinationDir += UtilHelper.ReplaceInvalidChars(album ?? "");
 
             directory = destinationPath;
             directory += "\\";

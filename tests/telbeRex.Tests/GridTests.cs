@@ -90,6 +90,17 @@ namespace telbeRex.Tests
                 Assert.Equal(3, reader.Count);
                 Label space = TestApp.Field<Label>(grid, "spaceLabel");
                 Assert.Matches(@"^[\d.,]+Gb/[\d.,]+Gb$", space.Text);
+
+                // A valid database reads as such, a reader that never read can be disposed, and a
+                // missing or foreign file does not read.
+                Assert.True(reader.ReadDatabase());
+                FastIPodReader other = new FastIPodReader();
+                other.Dispose();
+                other.IpodDatabaseName = new FileInfo(Path.Combine(TestApp.Folder, "iTunesDB"));
+                Assert.False(other.ReadDatabase());
+                File.WriteAllText(other.IpodDatabaseName.FullName, "not a database");
+                other.IpodDatabaseName = new FileInfo(other.IpodDatabaseName.FullName);
+                Assert.False(other.ReadDatabase(true));
             }
         }
 
