@@ -116,7 +116,7 @@ namespace telbeRex
 
             locationHash.Keys.CopyTo(keys, 0);
 
-            return (int)keys.GetValue(index);
+            return keys[index];
         }
 
         private bool OpenIPodDatabase()
@@ -230,8 +230,7 @@ namespace telbeRex
             iPodDatabase.ReadInt64();
 
             iPodDatabase.BaseStream.Seek(88, SeekOrigin.Begin);
-            byte[] language = new byte[20];
-            language = iPodDatabase.ReadBytes(20);
+            byte[] language = iPodDatabase.ReadBytes(20);
             UnicodeEncoding u = new UnicodeEncoding();
             u.GetString(language);
 
@@ -264,18 +263,18 @@ namespace telbeRex
                 long nextDS = offsetDS + iPodDatabase.ReadInt32();
                 long offset = offsetDS + iPodDatabase.ReadInt32();
 
-                int size = iPodDatabase.ReadInt32();
+                int listType = iPodDatabase.ReadInt32();
 
                 // Jumps past this chunk's header to its list.
                 iPodDatabase.BaseStream.Seek(nextDS, SeekOrigin.Begin);
 
-                if (size == 1 && init == false)
+                if (listType == 1 && init == false)
                 {
                     retVal = ReadTrackList();
                 }
                 else
                 {
-                    if (size == 2)
+                    if (listType == 2)
                         if (init)
                         {
                             retVal = ReadPlayLists();
@@ -438,8 +437,8 @@ namespace telbeRex
                 long offsetMHOD = (iPodDatabase.BaseStream.Position - In4Char);
                 iPodDatabase.ReadInt32();
                 long nextMHOD = offsetMHOD + iPodDatabase.ReadInt32();
-                int type2 = iPodDatabase.ReadInt32();
-                if ((type2 == 1 && trackId == -1) || (type2 == 2 && trackId != -1))
+                MHODType mhodType = (MHODType)iPodDatabase.ReadInt32();
+                if ((mhodType == MHODType.Title && trackId == -1) || (mhodType == MHODType.Location && trackId != -1))
                 {                   
                     iPodDatabase.BaseStream.Seek(12, SeekOrigin.Current);       
                     int stringLength = iPodDatabase.ReadInt32();               
@@ -457,7 +456,7 @@ namespace telbeRex
                         UnicodeEncoding u = new UnicodeEncoding();
                         // The text is UTF-16 little-endian.
                         string path = u.GetString(theString);
-                        if ((type2 == 2 && trackId != -1))
+                        if ((mhodType == MHODType.Location && trackId != -1))
                         {
                             // The stored path uses ':' as its separator. For example,
                             // ":Music:a.mp3" with drive "E:" becomes "E:\Music\a.mp3".
@@ -466,7 +465,7 @@ namespace telbeRex
                             // Add throws if the same track id appears twice.
                             locationHash.Add(trackId, pathFinal);
                         }
-                        if (type2 == 1 && trackId == -1)
+                        if (mhodType == MHODType.Title && trackId == -1)
                         {
                             playLists.Add(path);
                             retVal = true;
