@@ -43,7 +43,7 @@ namespace telbeRex
         private const string ioExceptionMessage = "IO Exception. Action many not have completed. Please Retry";
 
         private SortableBindingList<telbeRexTrack> trackListing = new SortableBindingList<telbeRexTrack>();
-        private List<string> visibleColums = new List<string>();
+        private List<string> visibleColumns = new List<string>();
 
         public IITSource Source
         {
@@ -236,7 +236,7 @@ namespace telbeRex
                         // track table.
                         trackIdList.Add(track.TrackDatabaseID);
                     }
-                    trackListing.Add(new telbeRexTrack((object)track as IITFileOrCDTrack));
+                    trackListing.Add(new telbeRexTrack(track as IITFileOrCDTrack));
                 }
                 ((telbeRexMainForm)this.FindForm()).SetStatusBarProgress(0, tracks.Count, count);
                 count++;
@@ -263,7 +263,7 @@ namespace telbeRex
             // The first load applies the default widths and hidden columns and records what is
             // visible; later loads apply that saved set again, so the user's column choices carry
             // over between playlists.
-            if (visibleColums.Count == 0)
+            if (visibleColumns.Count == 0)
             {
                 telbeRexDataGridView.Columns["TrackNumber"].AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
                 telbeRexDataGridView.Columns["Rating"].AutoSizeMode = DataGridViewAutoSizeColumnMode.ColumnHeader;
@@ -281,11 +281,11 @@ namespace telbeRex
                 telbeRexDataGridView.Columns["DiscNumber"].Visible = false;
                 telbeRexDataGridView.Columns["Compilation"].Visible = false;
 
-                this.visibleColums = GetVisibleColumns();
+                this.visibleColumns = GetVisibleColumns();
             }
             else
             {
-                SetVisibleColumns(this.visibleColums);
+                SetVisibleColumns(this.visibleColumns);
             }
         }
 
@@ -305,7 +305,7 @@ namespace telbeRex
 
         internal void SetVisibleColumns(List<string> visColumns)
         {
-            this.visibleColums = visColumns;
+            this.visibleColumns = visColumns;
             foreach (DataGridViewColumn column in telbeRexDataGridView.Columns)
             {
                 if (visColumns.Contains(column.Name))
@@ -342,12 +342,12 @@ namespace telbeRex
         private void SetLabels()
         {
             int dataGridTotal = telbeRexDataGridView.Rows.Count;
-            int trackList = trackListing.Count;
+            int trackListingTotal = trackListing.Count;
             this.showingLabel.Text = dataGridTotal.ToString();
             // When a filter is active the label reads shown/total, for example 12/3400.
-            if (dataGridTotal != trackList)
+            if (dataGridTotal != trackListingTotal)
             {
-                showingLabel.Text += "/" + trackList.ToString();
+                showingLabel.Text += "/" + trackListingTotal.ToString();
             }
 
             // Free and total space are shown only for an iPod that has a fast reader; the drive
@@ -523,12 +523,11 @@ namespace telbeRex
             IITTrackCollection iTracks = playList.Search(songTitle, ITPlaylistSearchField.ITPlaylistSearchFieldSongNames);
             if (iTracks != null)
             {
-                bool found = false;
                 foreach (IITTrack iTrack in iTracks)
                 {
                     // The first exact match on title, artist, album and track number is returned;
                     // null means the track is not on that playlist.
-                    if (!found && iTrack.Name == songTitle && iTrack.Artist == artist && iTrack.Album == album && iTrack.TrackNumber == trackNumber)
+                    if (iTrack.Name == songTitle && iTrack.Artist == artist && iTrack.Album == album && iTrack.TrackNumber == trackNumber)
                     {
                         return iTrack;
                     }
@@ -544,7 +543,7 @@ namespace telbeRex
                 MessageBox.Show("No Rows Selected", "telbeRex", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            DialogResult res = (DialogResult)MessageBox.Show("Are you Sure you want to Remove the Selected Tracks", "telbeRex", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            DialogResult res = MessageBox.Show("Are you Sure you want to Remove the Selected Tracks", "telbeRex", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (res == DialogResult.No)
             {
                 return;
@@ -733,12 +732,11 @@ namespace telbeRex
             {
                 if (filesToAdd.Count > 0)
                 {
-                    String[] files = filesToAdd.ToArray();
-                    Object tempobject2 = files;
+                    Object files = filesToAdd.ToArray();
                     // All files are added in one call, and the loop waits until iTunes reports the
                     // operation finished, because the temporary copies below must not be deleted
                     // while iTunes is still reading them.
-                    IITOperationStatus op = iTPlayList.AddFiles(ref tempobject2);                           
+                    IITOperationStatus op = iTPlayList.AddFiles(ref files);                           
 
                     while (op.InProgress)
                     {
@@ -852,7 +850,7 @@ namespace telbeRex
             filename += songTitle + "." + suffix;
             filename = UtilHelper.ReplaceInvalidChars(filename);
 
-            string destination = directory.ToString() + "\\" + filename.ToString();
+            string destination = directory + "\\" + filename;
                         
             return destination;
         }
@@ -920,7 +918,7 @@ namespace telbeRex
                     }
                     catch (Exception)
                     {
-                        DialogResult res = (DialogResult)MessageBox.Show("File Could not be copied  -\r\n" + destinationLocation + "\r\nCheck length of Path. Continue Copying?", "telbeRex", MessageBoxButtons.YesNo, MessageBoxIcon.Error);
+                        DialogResult res = MessageBox.Show("File Could not be copied  -\r\n" + destinationLocation + "\r\nCheck length of Path. Continue Copying?", "telbeRex", MessageBoxButtons.YesNo, MessageBoxIcon.Error);
                         if (res == DialogResult.No)
                         {
                             break;
@@ -940,10 +938,10 @@ namespace telbeRex
         {
             if (!File.Exists(destination))
             {
-                DirectoryInfo destinationDir = new DirectoryInfo(destinationDirectory.ToString());
+                DirectoryInfo destinationDir = new DirectoryInfo(destinationDirectory);
                 if (!destinationDir.Exists)
                 {
-                    System.IO.Directory.CreateDirectory(destinationDirectory.ToString());
+                    System.IO.Directory.CreateDirectory(destinationDirectory);
                 }
                 System.IO.File.Copy(src, destination);
             }
@@ -973,7 +971,7 @@ namespace telbeRex
 
         private void syncButton_Click(object sender, EventArgs e)
         {
-            ((telbeRexMainForm)this.FindForm()).Sync((object)source as IITIPodSource);
+            ((telbeRexMainForm)this.FindForm()).Sync(source as IITIPodSource);
         }
 
         private void sourcesComboBox_SelectedIndexChanged(object sender, EventArgs e)
