@@ -64,10 +64,6 @@ namespace telbeRex
         /// </summary>
         public void ReadPlayCounts()
         {
-            XmlWriterSettings toplevel = new XmlWriterSettings();
-            toplevel.NewLineOnAttributes = true;
-            toplevel.Indent = true;
-
             try
             {
                 XmlReader xRead = XmlReader.Create(GetPlayCountsFileName());

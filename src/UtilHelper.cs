@@ -58,9 +58,9 @@ namespace telbeRex
             // separately to make the text usable as a file name.
             char[] c = Path.GetInvalidPathChars();
 
-            foreach (char invlaidChar in c)
+            foreach (char invalidChar in c)
             {
-                text = text.Replace(invlaidChar, '-');
+                text = text.Replace(invalidChar, '-');
             }
 
             text = text.Replace('/', '-');

@@ -195,8 +195,8 @@ namespace telbeRex
                 System.Net.HttpWebResponse res = (System.Net.HttpWebResponse)wr.GetResponse();
                 Stream resStr = res.GetResponseStream();
                 StreamReader resStrReader = new StreamReader(resStr);
-                string version2 = resStrReader.ReadLine();
-                if (assy.GetName().Version.ToString() != version2) {
+                string latestVersion = resStrReader.ReadLine();
+                if (assy.GetName().Version.ToString() != latestVersion) {
                     returnValue = true;
                 }
                 resStr.Close();

@@ -245,9 +245,9 @@ namespace telbeRex
 
                     // The int cast truncates rather than rounds, and it overflows above about 21
                     // million MB.
-                    int square = (int)(size * 100);
+                    int hundredths = (int)(size * 100);
 
-                    size = square / 100.0;
+                    size = hundredths / 100.0;
 
                     return size;
                 }
